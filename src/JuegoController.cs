@@ -122,9 +122,9 @@ public class JuegoController : MonoBehaviour
 		oculta_todos_pedidos ();
 
 		if (Global.modo_juego == 1) {
-			// Random.Range with int bounds excludes the max, so aleatorio is 1..Length-1 and the
-			// index is 0..Length-2; with 60 slots the last one is never chosen.
-			int aleatorio = Random.Range (1,pedidos.Length);
+			// Random.Range with int bounds excludes the max, so aleatorio is 1..Length and the
+			// index is 0..Length-1.
+			int aleatorio = Random.Range (1,pedidos.Length + 1);
 			Global.pos_pedido_act = aleatorio - 1;
 			pedidos [Global.pos_pedido_act].SetActive (true);
 
@@ -135,7 +135,7 @@ public class JuegoController : MonoBehaviour
 				pizza_pantalla.sprite = ima_vacida;
 			} else {
 				pizza_recoger.SetActive (false);
-				int aleatorio = Random.Range (1,pedidos.Length);
+				int aleatorio = Random.Range (1,pedidos.Length + 1);
 				Global.pos_pedido_act = aleatorio - 1;
 				pedidos [Global.pos_pedido_act].SetActive (true);
 			}

@@ -24,8 +24,8 @@ namespace UnityStandardAssets.Vehicles.Car
         private void FixedUpdate()
         {
 			// pass the input to the car!
-			float h = CrossPlatformInputManager.GetAxis("Horizontal");
-			float v = CrossPlatformInputManager.GetAxis("Vertical");
+			float h = this.h + CrossPlatformInputManager.GetAxis("Horizontal");
+			float v = this.v + CrossPlatformInputManager.GetAxis("Vertical");
             // The vertical axis is passed as both accelerator and footbrake, and the handbrake is
             // always 0.
             m_Car.Move(h, v, v, 0f);
