@@ -397,6 +397,7 @@ namespace UnityEngine
 				if (g.activeInHierarchy)
 					g.SendMessage ("OnDisable");
 				g.destruido = true;
+				g.componentes.ForEach (c => c.destruido = true);
 				GameObject.todos.Remove (g);
 			}
 		}
