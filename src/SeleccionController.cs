@@ -200,10 +200,14 @@ public class SeleccionController : MonoBehaviour
 	private void OnDisable()
 	{
 		if (tiene_publi_video) {
-			// Removes only the handlers whose names are listed here.
+			// Removes every handler that init_video added.
 			this.rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded_v;
+			this.rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad_v;
+			this.rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened_v;
+			this.rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted_v;
 			this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded_v;
 			this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed_v;
+			this.rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication_v;
 		}
 
 
@@ -439,6 +443,10 @@ public class SeleccionController : MonoBehaviour
 
 		if (AndroidNativeFunctions.isConnectInternet () == true) {
 			//si hay conexion
+			// A scene opened offline sets the video up now.
+			if (!tiene_publi_video) {
+				init_video ();
+			}
 			if (rewardBasedVideo.IsLoaded ()) {
 				this.rewardBasedVideo.Show();
 

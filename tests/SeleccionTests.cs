@@ -61,9 +61,12 @@ public class SeleccionTests
 	public void A_watched_video_pays_100 ()
 	{
 		Nuevo ("SeleccionMoto_pizza");
+		Escenas.Abre ("SeleccionMoto_pizza");
 		Frames (1.1f);
 		Seleccion.OnVideo ();
 		Assert.Contains ("[ad] rewarded video shown", salida.ToString ());
+		// The controller of the scene that was left no longer hears the ad.
+		Assert.Single (salida.ToString ().Split ('\n'), l => l.Contains ("VideoOpened event"));
 		Assert.Equal ("money: 100$", Seleccion.dinerito.text);
 		Assert.Equal (100, PlayerPrefs.GetInt ("dineroFull", 0));
 	}
@@ -84,6 +87,12 @@ public class SeleccionTests
 		Seleccion.OnVideo ();
 		Assert.Contains ("[toast] You need internet connection", salida.ToString ());
 		Assert.Equal (100, PlayerPrefs.GetInt ("dineroFull", 0));
+
+		// Opened offline, then connected.
+		Escenas.Abre ("SeleccionMoto_pizza");
+		AndroidNativeFunctions.conectado = true;
+		Seleccion.OnVideo ();
+		Assert.Equal (200, PlayerPrefs.GetInt ("dineroFull", 0));
 	}
 
 	[Fact]
