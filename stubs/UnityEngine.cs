@@ -17,7 +17,7 @@ namespace UnityEngine
 		public string name;
 		internal bool destruido;
 
-		public static implicit operator bool (Object o) => (object)o != null && !o.destruido;
+		public static implicit operator bool (Object o) => o != null && !o.destruido;
 
 		public static T[] FindObjectsOfType<T> () where T : Component =>
 			GameObject.todos.Where (g => g.activeInHierarchy).SelectMany (g => g.GetComponents<T> ()).ToArray ();
@@ -54,8 +54,8 @@ namespace UnityEngine
 		public Component AddComponent (Type tipo)
 		{
 			foreach (RequireComponent r in tipo.GetCustomAttributes (typeof (RequireComponent), true))
-				if (GetComponent (r.m_Type0) == null)
-					AddComponent (r.m_Type0);
+				if (GetComponent (r.requerido) == null)
+					AddComponent (r.requerido);
 			Component c = (Component)Activator.CreateInstance (tipo);
 			c.gameObject = this;
 			componentes.Add (c);
@@ -313,9 +313,9 @@ namespace UnityEngine
 
 	public class RequireComponent : Attribute
 	{
-		public Type m_Type0;
+		public Type requerido;
 
-		public RequireComponent (Type requiredComponent) => m_Type0 = requiredComponent;
+		public RequireComponent (Type requiredComponent) => requerido = requiredComponent;
 	}
 
 	// The engine's own loop, run by the host: a frame is a fixed step of game time.
